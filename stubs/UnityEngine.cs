@@ -140,7 +140,8 @@ namespace UnityEngine
                 return;
             WaitForSeconds wait = j.Routine.Current as WaitForSeconds;
             j.EndOfFrame = j.Routine.Current is WaitForEndOfFrame;
-            j.At = Now + (wait != null ? wait.seconds : 0);
+            // Anything but a wait resumes next frame, even when it yields before this frame's jobs run.
+            j.At = Now + (wait != null ? wait.seconds : 1e-3);
             Jobs.Add(j);
         }
     }
