@@ -2,6 +2,7 @@
 // the game animates, stepped once a frame by the engine stand-in.
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 namespace Holoville.HOTween
@@ -34,6 +35,7 @@ namespace Holoville.HOTween
         public static void To(object target, float duration, TweenParms parms)
         {
             double start = Engine.Now + parms.delay;
+            PropertyInfo[] properties = parms.props.Select(p => target.GetType().GetProperty(p.name)).ToArray();
             Vector3[] from = null;
             Engine.Tweens.Add(() =>
             {
@@ -41,7 +43,7 @@ namespace Holoville.HOTween
                 if (t < 0)
                     return true;
                 if (from == null)
-                    from = parms.props.Select(p => (Vector3)target.GetType().GetProperty(p.name).GetValue(target)).ToArray();
+                    from = properties.Select(p => (Vector3)p.GetValue(target)).ToArray();
                 bool done = t >= duration * parms.loops - 1e-4;
                 int loop = done ? parms.loops - 1 : (int)(t / duration);
                 double f = done ? 1 : t / duration - loop;
@@ -51,7 +53,7 @@ namespace Holoville.HOTween
                 {
                     Vector3 end = parms.props[i].relative ? from[i] + parms.props[i].value : parms.props[i].value;
                     Vector3 value = f == 0 ? from[i] : f == 1 ? end : from[i] + (end - from[i]) * Ease(parms.ease, (float)f);
-                    target.GetType().GetProperty(parms.props[i].name).SetValue(target, value);
+                    properties[i].SetValue(target, value);
                 }
                 return !done;
             });
