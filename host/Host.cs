@@ -37,9 +37,9 @@ public static class Host
     /// <summary>Taps the active, enabled button of that name and lets 1 s pass; false when there is none.</summary>
     public static bool Tap(string name)
     {
-        tk2dButton button = Engine.Objects.Where(o => o.activeInHierarchy && o.name == name)
-            .Select(o => o.GetComponent<tk2dButton>()).FirstOrDefault(b => b != null && b.enabled);
-        if (button == null)
+        GameObject o = Find(name);
+        tk2dButton button = o == null ? null : o.GetComponent<tk2dButton>();
+        if (button == null || !button.enabled)
             return false;
         button.Tap();
         Run(1);

@@ -84,7 +84,8 @@ namespace UnityEngine
                 {
                     if (j.Repeat < 0)
                         Jobs.Remove(j);
-                    j.At += j.Repeat;
+                    else
+                        j.At += j.Repeat;
                     Call(j.Owner, j.Name, null);
                 }
             }
@@ -110,12 +111,7 @@ namespace UnityEngine
                 return;
             object result = m.Invoke(owner, m.GetParameters().Length == 1 ? new[] { value } : null);
             if (result is IEnumerator)
-                StartRoutine(owner, (IEnumerator)result);
-        }
-
-        internal static void StartRoutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            Advance(new Job { Owner = owner, Routine = routine });
+                Advance(new Job { Owner = owner, Routine = (IEnumerator)result });
         }
 
         internal static void Schedule(MonoBehaviour owner, string name, double delay, double repeat)
