@@ -143,8 +143,10 @@ public class Gameplay:MonoBehaviour {
          } else {
             // This restores the saved letters and positions. Tiles below the answer length are
             // still the answer letters.
+            RandomizedString=string.Empty;
             for(int i=0;i<HintAplhabets.Length;i++) {
                 HintAplhabets[i].text=GameConstant.GetString(HintAplhabets[i].name);
+                RandomizedString+=HintAplhabets[i].text;
                 HintAplhabets[i].transform.localPosition=GameConstant.GetPosition(HintAplhabets[i].name);
                 HintAplhabets[i].gameObject.GetComponent<tk2dButton>().value=HintAplhabets[i].gameObject.name;
                 if(i < CurrentWord.Length) {
@@ -491,6 +493,11 @@ public class Gameplay:MonoBehaviour {
                         }
                     }
                 }
+                // The row may still hold letters, so CheckWord is rebuilt from the filled slots.
+                for(int i=0;i < CurrentWord.Length;i++) {
+                    if(!GuessWord[i].gameObject.activeSelf)
+                        CheckWord+=GuessWord[i].text;
+                }
             }
             // This clears any leftover red tint, as in PickThisAlphabet.
             foreach(tk2dTextMesh txmsh in HintAplhabets) {
@@ -524,9 +531,11 @@ public class Gameplay:MonoBehaviour {
         } else if(str=="showvideoads") {
             UDServices.TrackGAEvent("OtherStore","Watched Video Ad",string.Empty,0);
             if(Advertisement.IsReady()) {
-                // 20 coins are added whenever the callback fires, whatever the result.
+                // 20 coins are added only for a finished view.
                 Advertisement.Show("rewardedVideoZone",new ShowOptions {
                     resultCallback=result => {
+                        if(result!=ShowResult.Finished)
+                            return;
                         GameConstant.TotalCoins+=20;
                         GameConstant.TotalEarnedCoins+=20;
                         CoinsText.text=GameConstant.TotalCoins.ToString();

@@ -95,7 +95,7 @@ public class Intro : MonoBehaviour
 
             case "MoreGames":
                 Application.OpenURL("market://search?q=pub:Sample+Games+Studio");
-                UDServices.TrackGAEvent("OtherStore", "Acheivements Opened", string.Empty, 0);
+                UDServices.TrackGAEvent("OtherStore", "More Games Opened", string.Empty, 0);
                 break;
 
         }

@@ -18,6 +18,9 @@ public class ScreenshotCamera : MonoBehaviour
         // finished rendering.
         yield return new WaitForEndOfFrame();
 
+        // The previous capture is freed before the next one is taken.
+        if (SSImage != null)
+            Destroy(SSImage);
         SSImage = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         RenderTexture renderTex = new RenderTexture(Screen.width, Screen.height, 24);
         SSCamera.targetTexture = renderTex;
@@ -32,7 +35,8 @@ public class ScreenshotCamera : MonoBehaviour
         Camera.main.gameObject.GetComponent<Gameplay>().SSImage = SSImage;
 
         RenderTexture.active = null;
-        Camera.main.targetTexture = null;
+        SSCamera.targetTexture = null;
+        Destroy(renderTex);
 
         SSCamera.gameObject.SetActive(false);
     }

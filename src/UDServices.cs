@@ -37,6 +37,8 @@ public class UDServices : MonoBehaviour
         BannerTop.LoadAd(request);
         // Loaded first, then hidden, so that a later Show displays an ad that is already fetched.
         BannerTop.Hide();
+        BannerBottom.LoadAd(request);
+        BannerBottom.Hide();
         BannerRect.LoadAd(request);
         BannerRect.Hide();
 
@@ -120,8 +122,12 @@ public class UDServices : MonoBehaviour
                     resultCallback = result =>
                     {
                         // CallbackGO and CallbackFunction must be set before this runs, or
-                        // SendMessage is called on null. This path does not clear them.
-                        CallbackGO.SendMessage(CallbackFunction, true);
+                        // SendMessage is called on null. Only a finished view grants the reward,
+                        // and the callback is cleared so it fires once.
+                        if (result == ShowResult.Finished)
+                            CallbackGO.SendMessage(CallbackFunction, true);
+                        CallbackFunction = string.Empty;
+                        CallbackGO = null;
                     }
                 });
 
@@ -145,7 +151,10 @@ public class UDServices : MonoBehaviour
             {
                 resultCallback = result =>
                 {
-                    CallbackGO.SendMessage(CallbackFunction, true);
+                    if (result == ShowResult.Finished)
+                        CallbackGO.SendMessage(CallbackFunction, true);
+                    CallbackFunction = string.Empty;
+                    CallbackGO = null;
                 }
             });
         }
@@ -188,9 +197,13 @@ public class UDServices : MonoBehaviour
     {
         if (!GameConstant.NoAdsActivated)
         {
-            // Shows the current interstitial and then requests the next one, so another is ready
-            // for the following call.
-            Interstitial.Show();
+            // An interstitial shows once, so a loaded one is shown and replaced, and the next one
+            // is requested for the following call.
+            if (Interstitial.IsLoaded())
+            {
+                Interstitial.Show();
+                Interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            }
             Interstitial.LoadAd(request);
         }
     }

@@ -27,11 +27,22 @@ namespace GoogleMobileAds.Api
         public void Hide() { Console.WriteLine("Ad: banner " + position + " hidden"); }
     }
 
+    /// <summary>Used once: a shown interstitial loads no other ad.</summary>
     public class InterstitialAd
     {
+        bool loaded, shown;
         public InterstitialAd(string adUnitId) { }
-        public void LoadAd(AdRequest request) { }
-        public void Show() { Console.WriteLine("Ad: interstitial"); }
+        public void LoadAd(AdRequest request) { loaded = !shown; }
+        public bool IsLoaded() { return loaded; }
+
+        public void Show()
+        {
+            if (!loaded)
+                return;
+            Console.WriteLine("Ad: interstitial");
+            loaded = false;
+            shown = true;
+        }
     }
 
     public class RewardBasedVideoAd { }
@@ -51,13 +62,15 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         static bool initialized;
+        /// <summary>How the next video ends; a test may set it.</summary>
+        public static ShowResult outcome = ShowResult.Finished;
         public static void Initialize(string gameId) { initialized = true; }
         public static bool IsReady() { return initialized; }
 
         public static void Show(string placementId, ShowOptions options)
         {
             Console.WriteLine("Ad: video " + placementId);
-            options.resultCallback(ShowResult.Finished);
+            options.resultCallback(outcome);
         }
     }
 }
@@ -69,7 +82,7 @@ public class AdFinishedEventArgs
 
 public static class Vungle
 {
-    static bool initialized;
+    public static bool initialized;
     public static event Action<AdFinishedEventArgs> onAdFinishedEvent;
     public static void init(string androidAppId, string iosAppId, string windowsAppId) { initialized = true; }
     public static bool isAdvertAvailable() { return initialized; }

@@ -149,6 +149,9 @@ namespace UnityEngine
             Component c = target as Component;
             Engine.Kept.Add(c != null ? c.gameObject : (GameObject)target);
         }
+
+        /// <summary>Frees a texture; those of the renderer stand-in hold nothing.</summary>
+        public static void Destroy(Object obj) { }
     }
 
     public class GameObject : Object
@@ -359,13 +362,13 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
     }
 
-    public class RenderTexture
+    public class RenderTexture : Object
     {
         public static RenderTexture active;
         public RenderTexture(int width, int height, int depth) { }
     }
 
-    public class Texture2D
+    public class Texture2D : Object
     {
         public readonly int width, height;
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) { this.width = width; this.height = height; }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +22,7 @@ public class GameTests : IDisposable
 
     public void Dispose()
     {
+        Advertisement.outcome = ShowResult.Finished;
         File.Delete(prefs);
     }
 
@@ -100,7 +102,7 @@ public class GameTests : IDisposable
         Assert.True(Printed("OpenURL: http://studio.example/PrivacyPolicy.htm"));
         Assert.True(Printed("OpenURL: http://studio.example/\n"));
         Assert.True(Printed("OpenURL: market://search?q=pub:Sample+Games+Studio"));
-        Assert.True(Printed("Analytics: OtherStore / Acheivements Opened"));
+        Assert.True(Printed("Analytics: OtherStore / More Games Opened"));
     }
 
     [Fact]
@@ -294,10 +296,16 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void AVideoRevealsTwoLetters()
+    public void AVideoRevealsTwoLettersOnlyWhenItIsWatchedToTheEnd()
     {
         Play(2);
+        Vungle.initialized = false;
+        Advertisement.outcome = ShowResult.Skipped;
         Host.Tap("show");
+        Host.Tap("ShowAdForHelp");
+        Assert.Empty(Locked);
+        Assert.Null(UDServices.CallbackGO);
+        Advertisement.outcome = ShowResult.Finished;
         Host.Tap("ShowAdForHelp");
         Assert.True(Printed("Ad: video"));
         Assert.Equal(2, Locked.Length);
@@ -311,6 +319,10 @@ public class GameTests : IDisposable
         Host.Tap("HelpPlayer");
         Assert.Equal(12, Tiles.Length);
         Assert.Equal(79, GameConstant.TotalCoins);
+        Advertisement.outcome = ShowResult.Skipped;
+        Host.Tap("showvideoads");
+        Assert.Equal("79", Text("CoinsText"));
+        Advertisement.outcome = ShowResult.Finished;
         Host.Tap("showvideoads");
         Assert.True(Printed("Ad: video rewardedVideoZone"));
         Assert.Equal("99", Text("CoinsText"));
@@ -357,8 +369,10 @@ public class GameTests : IDisposable
         Assert.Null(Host.Find("SplashScreen"));
         Play(2);
         Host.Tap("intro");
-        Assert.True(Printed("Ad: interstitial"));
         Assert.Equal("Intro", Application.loadedLevelName);
+        Play(2);
+        Host.Tap("intro");
+        Assert.Equal(2, output.ToString().Split('\n').Count(l => l == "Ad: interstitial"));
     }
 
     [Fact]
