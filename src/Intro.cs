@@ -42,8 +42,8 @@ public class Intro : MonoBehaviour
             GameConstant.GameStartCount++;
             UDServices.TrackGAEvent("OtherStore ", "Play Count", string.Empty,GameConstant.GameStartCount);
             // The splash stays up for 3 seconds. Invoke finds the method by its name, so this
-            // string must match ShowLogin.
-            Invoke("ShowLogin", 3);
+            // string must match HideSplash.
+            Invoke("HideSplash", 3);
         }
         else
         {
@@ -52,7 +52,7 @@ public class Intro : MonoBehaviour
         }
     }
 
-    void ShowLogin()
+    void HideSplash()
     {
         SplashScreen.SetActive(false);
     }
