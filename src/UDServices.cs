@@ -72,8 +72,8 @@ public class UDServices : MonoBehaviour
     {
         // The integer Range excludes its max, giving 0 to 4. Values 3 or 4 (2 in 5) try Vungle
         // first, and the rest try Unity Ads first. If neither network is ready, nothing plays.
-        int num_of_game_starts = UnityEngine.Random.Range(0, 5);
-        if(num_of_game_starts > 2)
+        int roll = UnityEngine.Random.Range(0, 5);
+        if(roll > 2)
         {
             if (Vungle.isAdvertAvailable())
             {
@@ -112,8 +112,8 @@ public class UDServices : MonoBehaviour
     {
         // Same 2-in-5 split as ShowUnityVideoAd, with the order reversed: 3 or 4 tries Unity Ads
         // first.
-        int num_times_game_started = UnityEngine.Random.Range(0, 5);
-        if (num_times_game_started > 2)
+        int roll = UnityEngine.Random.Range(0, 5);
+        if (roll > 2)
         {
             if (UnityEngine.Advertisements.Advertisement.IsReady())
             {
