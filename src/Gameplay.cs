@@ -23,7 +23,7 @@ public class Gameplay:MonoBehaviour {
 	public static bool IsGameStarted;
     List<GameObject> CorrectHintWords,GuessWordsList;
     List<string> IncorrectWords,IncorrectAplhabets;
-    bool UsedHint,IsShowingWrong,ShouldSavePos,ZoomingOnePic,ShowDoubleHint;
+    bool UsedHint,IsBlinking,ShouldSavePos,ZoomingOnePic,ShowDoubleHint;
     Vector3 TmpHintPicsPosition;
     string CurrentWord,CurrentActiveHelp,RandomizedString;
     public Texture2D SSImage;
@@ -169,34 +169,34 @@ public class Gameplay:MonoBehaviour {
     //works for all text meshes
     void PickThisAlphabet(string str) {
         // Taps are ignored while BlinkWord runs.
-        if(IsShowingWrong)
+        if(IsBlinking)
             return;
-        Transform TmpTransform=null;
+        Transform TappedTile=null;
         Vector3 TmpVector=Vector3.zero;
-        string OldString=string.Empty;
+        string TappedLetter=string.Empty;
         foreach(tk2dTextMesh t in HintAplhabets) {
             if(str==t.gameObject.name) {
-                TmpTransform=t.transform;
-                OldString=t.text;
+                TappedTile=t.transform;
+                TappedLetter=t.text;
                 break;
             }
         }
         //for movable text meshes
-        if(TmpTransform.position.y < GuessWordY) {
+        if(TappedTile.position.y < GuessWordY) {
             // The word is already full, so there is no slot to take the tile.
             if(CheckWord.Length==CurrentWord.Length )
                 return;
             for(int i=0;i<GuessWord.Length;i++) {
                 // "_" marks an empty slot. The tile and the slot swap positions.
                 if(GuessWord[i].text=="_") {
-                    TmpVector=TmpTransform.transform.position;
-                    TmpTransform.position=GuessWord[i].transform.position;
-                    TmpTransform.localScale=new Vector3(0.75f,0.75f,0.75f);
+                    TmpVector=TappedTile.position;
+                    TappedTile.position=GuessWord[i].transform.position;
+                    TappedTile.localScale=new Vector3(0.75f,0.75f,0.75f);
                     GuessWord[i].transform.position=TmpVector;
                     // The slot takes the tile's name so the move can be undone later by matching
                     // names.
-                    GuessWord[i].name=TmpTransform.name;
-                    GuessWord[i].text=OldString;
+                    GuessWord[i].name=TappedTile.name;
+                    GuessWord[i].text=TappedLetter;
                     // An inactive slot means filled. CheckWord is built from the inactive slots,
                     // in slot order.
                     GuessWord[i].gameObject.SetActive(false);
@@ -228,10 +228,10 @@ public class Gameplay:MonoBehaviour {
             for(int i=0;i<GuessWord.Length;i++) {
                 // The slot holding this tile's name is emptied and renamed "G"+i, its default
                 // name.
-                if(GuessWord[i].name==TmpTransform.name) {
-                    TmpVector=TmpTransform.transform.position;
-                    TmpTransform.position=GuessWord[i].transform.position;
-                    TmpTransform.localScale=new Vector3(1f,1f,1f);
+                if(GuessWord[i].name==TappedTile.name) {
+                    TmpVector=TappedTile.position;
+                    TappedTile.position=GuessWord[i].transform.position;
+                    TappedTile.localScale=new Vector3(1f,1f,1f);
                     GuessWord[i].transform.position=TmpVector;
                     GuessWord[i].text="_";
                     GuessWord[i].gameObject.SetActive(true);
@@ -283,12 +283,12 @@ public class Gameplay:MonoBehaviour {
     /// stay blocked until it finishes.
     /// </summary>
     IEnumerator BlinkWord(string str) {
-        IsShowingWrong=true;
-        bool ShowGreen=true;
+        IsBlinking=true;
+        bool ShowHighlight=true;
         for(int i=0;i<7;i++) {
             foreach(tk2dTextMesh txmsh in HintAplhabets) {
                 if(str=="wrong") {
-                    if(ShowGreen) {
+                    if(ShowHighlight) {
                         if(txmsh.transform.position.y==GuessWordY) {
                             txmsh.color=new Color32(255,0,0,255);
                             txmsh.color2=new Color32(255,0,0,255);
@@ -301,7 +301,7 @@ public class Gameplay:MonoBehaviour {
                     }
 
                 } else {
-                    if(ShowGreen) {
+                    if(ShowHighlight) {
                         if(txmsh.transform.position.y==GuessWordY) {
                             txmsh.useGradient=false;
                             txmsh.color=new Color32(0,200,50,255);
@@ -316,10 +316,10 @@ public class Gameplay:MonoBehaviour {
                     }
                 }
             }
-            ShowGreen=!ShowGreen;
+            ShowHighlight=!ShowHighlight;
             yield return new WaitForSeconds(.1f);
         }
-        IsShowingWrong=false;
+        IsBlinking=false;
     }
 
     void NextLevel() {
