@@ -71,10 +71,10 @@ public class Gameplay:MonoBehaviour {
             g.gameObject.SetActive(false);
         }
         //clue pics
-        foreach(tk2dSpriteDefinition h in (HintPics[0].Collection.spriteDefinitions)) {
+        foreach(tk2dSpriteDefinition h in HintPics[0].Collection.spriteDefinitions) {
             // Sprite names follow "NNNN_k_WORD". The first sprite whose name starts with the
             // zero-padded level number gives the answer.
-            if(h.name.StartsWith((CurrentLevel).ToString("0000"))) {
+            if(h.name.StartsWith(CurrentLevel.ToString("0000"))) {
                 // This skips the 4 digits plus "_k_" (7 characters), so "0012_1_APPLE" yields
                 // "APPLE".
                 CurrentWord=h.name.Substring(7);
@@ -88,7 +88,6 @@ public class Gameplay:MonoBehaviour {
         HintPics[2].SetSprite(CurrentLevel.ToString("0000")+"_3_"+CurrentWord);
         HintPics[3].SetSprite(CurrentLevel.ToString("0000")+"_4_"+CurrentWord);
 
-        int index=CurrentWord.Length;
         //correct word aplhabets
         for(int i=0; i < CurrentWord.Length; i++) {
             // The first tiles hold the answer's letters in order. Their positions are shuffled
@@ -102,8 +101,8 @@ public class Gameplay:MonoBehaviour {
         string RandomAplhabets="ABCDEFGHIJKLMNOPQRSTUVWXYZ";
         // The remaining tiles are filled with random decoy letters, which may repeat or match
         // answer letters.
-        for(int i=index; i < HintAplhabets.Length; i++) {
-            HintAplhabets[i].text=(RandomAplhabets.Substring(UnityEngine.Random.Range(0,RandomAplhabets.Length),1));
+        for(int i=CurrentWord.Length; i < HintAplhabets.Length; i++) {
+            HintAplhabets[i].text=RandomAplhabets.Substring(UnityEngine.Random.Range(0,RandomAplhabets.Length),1);
             RandomizedString += HintAplhabets[i].text;
         }
 
@@ -393,7 +392,7 @@ public class Gameplay:MonoBehaviour {
                         CorrectGuessWord.transform.position=tmpPos;
                         CorrectGuessWord.GetComponent<tk2dTextMesh>().text="_";
                         CorrectGuessWord.SetActive(true);
-                        CorrectGuessWord.gameObject.name="G"+i;
+                        CorrectGuessWord.name="G"+i;
                         HintAplhabets[i].transform.localScale=new Vector3(1f,1f,1f);
                         HintAplhabets[i].color=new Color32(100,100,100,255);
                         HintAplhabets[i].color2=new Color32(30,30,30,255);
@@ -425,7 +424,6 @@ public class Gameplay:MonoBehaviour {
             CorrectHintWord.GetComponent<tk2dButton>().enabled=false;
             CorrectHintWord.tag="Locked";
             CorrectHintWord.transform.localScale=new Vector3(.75f,.75f,.75f);
-            CorrectGuessWord.name=CorrectGuessWord.name;
             CorrectGuessWord.SetActive(false);
             CorrectGuessWord.GetComponent<tk2dTextMesh>().text=CorrectHintWord.GetComponent<tk2dTextMesh>().text;
             CorrectHintWords.RemoveAt(RandomShowIndex);
@@ -464,9 +462,8 @@ public class Gameplay:MonoBehaviour {
                 // Up to 3 decoys are removed, taken from the front of IncorrectWords.
                 for(int i=0; i < 3; i++) {
                     if(IncorrectWords.Count > 0) {
-                        int tmp=0;
                         foreach(tk2dTextMesh txmsh in HintAplhabets) {
-                            if(txmsh.name==IncorrectWords[tmp]) {
+                            if(txmsh.name==IncorrectWords[0]) {
                                 Vector3 tmpPos=Vector3.zero;
                                 // A decoy placed in the guess row is first swapped back and its
                                 // slot emptied, so the word does not keep a hidden letter.
@@ -486,8 +483,8 @@ public class Gameplay:MonoBehaviour {
                                 }
                                 txmsh.gameObject.SetActive(false);
                                 // The removed letters are recorded in DeletedAplhabets.
-                                GameConstant.DeletedAplhabets=(GameConstant.DeletedAplhabets+txmsh.text);
-                                IncorrectWords.RemoveAt(tmp);
+                                GameConstant.DeletedAplhabets+=txmsh.text;
+                                IncorrectWords.RemoveAt(0);
                                 break;
                             }
                         }
