@@ -230,7 +230,7 @@ public class Gameplay:MonoBehaviour {
                 if(GuessWord[i].name==TappedTile.name) {
                     TmpVector=TappedTile.position;
                     TappedTile.position=GuessWord[i].transform.position;
-                    TappedTile.localScale=new Vector3(1f,1f,1f);
+                    TappedTile.localScale=Vector3.one;
                     GuessWord[i].transform.position=TmpVector;
                     GuessWord[i].text="_";
                     GuessWord[i].gameObject.SetActive(true);
@@ -393,7 +393,7 @@ public class Gameplay:MonoBehaviour {
                         CorrectGuessWord.GetComponent<tk2dTextMesh>().text="_";
                         CorrectGuessWord.SetActive(true);
                         CorrectGuessWord.name="G"+i;
-                        HintAplhabets[i].transform.localScale=new Vector3(1f,1f,1f);
+                        HintAplhabets[i].transform.localScale=Vector3.one;
                         HintAplhabets[i].color=new Color32(100,100,100,255);
                         HintAplhabets[i].color2=new Color32(30,30,30,255);
                         break;
@@ -407,7 +407,7 @@ public class Gameplay:MonoBehaviour {
                     if(GuessWord[i].name==CorrectHintWord.name) {
                         tmpPos=CorrectHintWord.transform.position;
                         CorrectHintWord.transform.position=GuessWord[i].transform.position;
-                        CorrectHintWord.transform.localScale=new Vector3(1f,1f,1f);
+                        CorrectHintWord.transform.localScale=Vector3.one;
                         GuessWord[i].transform.position=tmpPos;
                         GuessWord[i].gameObject.name="G"+i;
                         GuessWord[i].text="_";
@@ -473,7 +473,7 @@ public class Gameplay:MonoBehaviour {
                                             tmpPos=txmsh.transform.position;
                                             txmsh.transform.position=GuessWord[j].transform.position;
                                             GuessWord[j].transform.position=tmpPos;
-                                            txmsh.transform.localScale=new Vector3(1f,1f,1f);
+                                            txmsh.transform.localScale=Vector3.one;
                                             GuessWord[j].gameObject.name="G"+j;
                                             GuessWord[j].text="_";
                                             GuessWord[j].gameObject.SetActive(true);
@@ -598,7 +598,7 @@ public class Gameplay:MonoBehaviour {
             }
         } else {
             // Any zoomed picture shrinks back to the stored position.
-            HOTween.To(HintPics[TmpIndex].transform.parent,.2f,new TweenParms().Prop("localPosition",TmpHintPicsPosition).Prop("localScale",new Vector3(1f,1f,1f)).Ease(EaseType.Linear));
+            HOTween.To(HintPics[TmpIndex].transform.parent,.2f,new TweenParms().Prop("localPosition",TmpHintPicsPosition).Prop("localScale",Vector3.one).Ease(EaseType.Linear));
             ZoomingOnePic=false;
         }
     }

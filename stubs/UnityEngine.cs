@@ -218,7 +218,7 @@ namespace UnityEngine
     {
         public Transform parent;
         public Vector3 localPosition { get; set; }
-        public Vector3 localScale { get; set; } = new Vector3(1, 1, 1);
+        public Vector3 localScale { get; set; } = Vector3.one;
         Vector3 lossyScale { get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); } }
 
         public Vector3 position
@@ -240,7 +240,7 @@ namespace UnityEngine
     public struct Vector3
     {
         public float x, y, z;
-        public static readonly Vector3 zero = new Vector3(0, 0, 0);
+        public static readonly Vector3 zero = new Vector3(0, 0, 0), one = new Vector3(1, 1, 1);
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
