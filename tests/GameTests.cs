@@ -7,7 +7,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>The jobs, run as the console runs them: Boot, taps by name, time passing.</summary>
+/// <summary>The game, played as the console plays it: Boot, taps by name, time passing.</summary>
 public class GameTests : IDisposable
 {
     readonly string prefs = Path.GetTempFileName();
