@@ -24,7 +24,7 @@ public class Gameplay:MonoBehaviour {
     List<GameObject> CorrectHintWords,GuessWordsList;
     List<string> IncorrectWords,IncorrectAplhabets;
     bool UsedHint,IsBlinking,ShouldSavePos,ZoomingOnePic,ShowDoubleHint;
-    Vector3 TmpHintPicsPosition;
+    Vector3 ZoomedPicPosition;
     string CurrentWord,CurrentActiveHelp,RandomizedString;
     public Texture2D SSImage;
     void Start() {
@@ -592,13 +592,13 @@ public class Gameplay:MonoBehaviour {
         // position is stored for the return.
         if(HintPics[TmpIndex].transform.parent.localScale.x==1f) {
             if(!ZoomingOnePic) {
-                TmpHintPicsPosition=HintPics[TmpIndex].transform.parent.localPosition;
+                ZoomedPicPosition=HintPics[TmpIndex].transform.parent.localPosition;
                 HOTween.To(HintPics[TmpIndex].transform.parent,.2f,new TweenParms().Prop("localPosition",new Vector3(0f,.015f,-.1f)).Prop("localScale",new Vector3(2.2f,2.2f,2.2f)).Ease(EaseType.Linear));
                 ZoomingOnePic=true;
             }
         } else {
             // Any zoomed picture shrinks back to the stored position.
-            HOTween.To(HintPics[TmpIndex].transform.parent,.2f,new TweenParms().Prop("localPosition",TmpHintPicsPosition).Prop("localScale",Vector3.one).Ease(EaseType.Linear));
+            HOTween.To(HintPics[TmpIndex].transform.parent,.2f,new TweenParms().Prop("localPosition",ZoomedPicPosition).Prop("localScale",Vector3.one).Ease(EaseType.Linear));
             ZoomingOnePic=false;
         }
     }
