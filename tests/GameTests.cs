@@ -342,7 +342,7 @@ public class GameTests : IDisposable
         Host.Tap("Pic1");
         Assert.Equal(1f, Host.Find("Frame1").transform.localScale.x);
         Host.Tap("Pic0");
-        Assert.Equal(Vector3.one, frame.localScale);
+        Assert.Equal(new Vector3(1, 1, 1), frame.localScale);
         Assert.Equal(place, frame.localPosition);
     }
 
